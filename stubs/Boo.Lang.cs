@@ -1,0 +1,2 @@
+// Stand-in for Boo.Lang: controlScript only imports it.
+namespace Boo.Lang { }
