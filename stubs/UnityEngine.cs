@@ -67,7 +67,7 @@ namespace UnityEngine {
 	public class Transform : Component {
 		public Transform parent;
 		public Vector3 localPosition;
-		public Quaternion rotation = Quaternion.Euler(0, 0, 0);
+		public Quaternion rotation;
 		public Vector3 position {
 			get { return parent == null ? localPosition : parent.position + localPosition; }
 			set { localPosition = parent == null ? value : value - parent.position; }
