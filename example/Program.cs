@@ -20,7 +20,6 @@ public static class Program {
 		string level = SceneManager.GetActiveScene().name;
 		GameObject truck = Make("truck");
 		truck.AddComponent<Rigidbody>();
-		truck.AddComponent<attachTrailer>();
 		GameObject marker = Make("centerOfMass");
 		marker.transform.parent = truck.transform;
 		marker.transform.localPosition = new Vector3(0, -0.5f, 0.2f);
@@ -45,7 +44,7 @@ public static class Program {
 		control.headCamera = head.AddComponent<Camera>();
 		control.mirrors = Make("mirrors", false).transform;
 		control.mirrorsT = Make("mirrorsT", false).transform;
-		control.trailerScript = truck.GetComponent<attachTrailer>();
+		control.trailerScript = truck.AddComponent<attachTrailer>();
 		control.reverseControl = new Sprite { name = "reverse" };
 		control.timeText = Make("timeText").AddComponent<Text>();
 		control.parkingScript = Make("parkingSpace").AddComponent<Parkingspace>();
