@@ -144,8 +144,13 @@ public class controlScript : MonoBehaviour {
 	
 	public void pauseResumeBtn () {
 		AudioListener.pause = false;
-		// While an earlier waitTime is still waiting, isPause makes this call do nothing.
-		StartCoroutine (waitTime (0, false, false));
+		// A pause still waiting for its animation is stopped instead, so it can't freeze time later.
+		if (isPause) {
+			StopAllCoroutines ();
+			isPause = false;
+		} else {
+			StartCoroutine (waitTime (0, false, false));
+		}
 		hudHolder.GetComponent<Animation>().Play("pauseDownAnimation");
 
 		foreach (GameObject control in controlBtns) {

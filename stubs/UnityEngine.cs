@@ -26,6 +26,8 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		public void StartCoroutine (IEnumerator routine) { while (routine.MoveNext()) { } }
+		// StartCoroutine runs each coroutine to its end, so none is left to stop.
+		public void StopAllCoroutines () { }
 	}
 
 	public class GameObject : Object {
